@@ -1,0 +1,13 @@
+namespace DordeRen.Controls
+{
+    /// <summary>
+    /// State shown by a StatusLight.
+    /// </summary>
+    public enum StatusType
+    {
+        Working,
+        Idle,
+        Uninitialized,
+        UnWorking
+    }
+}
