@@ -359,7 +359,7 @@ namespace DordeRen.Controls
         private static void ItemContainerGenerator_ItemsChanged(object sender, System.Windows.Controls.Primitives.ItemsChangedEventArgs e)
         {
             if (!(sender is ItemContainerGenerator generator)) return;
-            UpdateItems(generator, e.ItemCount);
+            UpdateItems(generator, generator.Items.Count);
         }
 
         /// <summary>
