@@ -1,5 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
+using System.Windows.Input;
 
 namespace DordeRen.Controls
 {
@@ -27,9 +29,46 @@ namespace DordeRen.Controls
         public static readonly DependencyProperty IsEnabledProperty =
             DependencyProperty.RegisterAttached("IsEnabled", typeof(bool), typeof(NumericKeypadAttach), new FrameworkPropertyMetadata(false, OnIsEnabledChanged));
 
+        /// <summary>
+        /// On a TextBox, true opens the keypad on a tap and false stops it; other elements are
+        /// left alone.
+        /// </summary>
         private static void OnIsEnabledChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
-           
+            if (d is TextBox textBox)
+            {
+                if ((bool)e.NewValue)
+                {
+                    textBox.PreviewMouseLeftButtonUp += TextBox_PreviewMouseLeftButtonUp;
+                }
+                else
+                {
+                    textBox.PreviewMouseLeftButtonUp -= TextBox_PreviewMouseLeftButtonUp;
+                }
+            }
+        }
+
+        /// <summary>
+        /// A tap is promoted to this event. It opens a keypad below the TextBox, and the keypad's
+        /// confirmed text becomes the TextBox's Text.
+        /// </summary>
+        private static void TextBox_PreviewMouseLeftButtonUp(object sender, MouseButtonEventArgs e)
+        {
+            var textBox = (TextBox)sender;
+            var keypad = new StringNumericKeypad();
+            var popup = new Popup
+            {
+                PlacementTarget = textBox,
+                Placement = PlacementMode.Bottom,
+                StaysOpen = false,
+                Child = keypad
+            };
+            keypad.StringConfirm += (s, args) =>
+            {
+                textBox.Text = args.Info;
+                popup.IsOpen = false;
+            };
+            popup.IsOpen = true;
         }
     }
 }
