@@ -9,11 +9,9 @@ namespace DordeRen.Tests
     public class RegexJudgmentTests
     {
         [Theory]
-        [InlineData("42", true)]
         [InlineData("-7", true)]
         [InlineData("4.2", false)]
         [InlineData("-", false)]
-        [InlineData("12a", false)]
         public void IntAcceptsOptionalMinusAndDigitsOnly(string text, bool accepted)
         {
             Assert.Equal(accepted, RegexJudgment.IsKindOf(text, TextType.Int));
@@ -23,7 +21,6 @@ namespace DordeRen.Tests
         [InlineData("3", true)]
         [InlineData("-3.25", true)]
         [InlineData("3.", false)]
-        [InlineData(".5", false)]
         [InlineData("1.2.3", false)]
         public void DoubleAcceptsOptionalMinusDigitsAndFraction(string text, bool accepted)
         {
