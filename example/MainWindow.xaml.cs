@@ -1,4 +1,5 @@
 using DordeRen.Data;
+using DordeRen.Tools;
 using System.Collections.ObjectModel;
 using System.Windows;
 using System.Windows.Controls;
@@ -35,6 +36,11 @@ namespace DordeRen.Example
         private void StepFrame_Complete(object sender, FunctionEventArgs<object> e)
         {
             StepFrameText.Text = $"All {e.Info} steps finished.";
+        }
+
+        private void Apply_Click(object sender, RoutedEventArgs e)
+        {
+            ((ParameterHelper)FindResource("Parameter")).SetIsChanged(false);
         }
 
         private void TouchableThumb_DragDelta(object sender, DragDeltaEventArgs e)
