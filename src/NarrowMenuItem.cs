@@ -43,8 +43,13 @@ namespace DordeRen.Controls
 
             var menuItem = d as NarrowMenuItem;
 
-            // The entry must sit under a NarrowMenu for the clear below.
+            // An entry not yet under a NarrowMenu keeps the flag as set, and the guard is released.
             var menu = menuItem.GetParentMenu();
+            if (menu == null)
+            {
+                _isUnselectAllMenuItems = false;
+                return;
+            }
 
             // This clears the entry itself too, so a deselect ends with nothing selected.
             menu.UnselectAllMenuItems();
