@@ -481,11 +481,12 @@ namespace DordeRen.Controls
 
         /// <summary>
         /// Touch runs the same logic as a click. The handlers never read sender or args, so passing
-        /// null is enough.
+        /// null is enough. The touch is marked handled, so it is not also promoted to a click.
         /// </summary>
         private void ButtonNext_TouchDown(object sender, TouchEventArgs e)
         {
             ButtonNext_OnClick(null, null);
+            e.Handled = true;
         }
 
         /// <summary>
@@ -500,6 +501,7 @@ namespace DordeRen.Controls
         private void ButtonReback_TouchDown(object sender, TouchEventArgs e)
         {
             ButtonReback_OnClick(null, null);
+            e.Handled = true;
         }
 
 
@@ -526,6 +528,7 @@ namespace DordeRen.Controls
         private void ButtonPrev_TouchDown(object sender, TouchEventArgs e)
         {
             ButtonPrev_OnClick(null, null);
+            e.Handled = true;
         }
 
         #region Complete
