@@ -26,7 +26,7 @@ namespace DordeRen.Controls
 
         // Using a DependencyProperty as the backing store for ItemMode. 
         public static readonly DependencyProperty ItemModeProperty = DependencyProperty.Register("ItemMode", typeof(StepItemMode), typeof(StepPolygon),
-            new PropertyMetadata(StepItemMode.DefaultItem));
+            new FrameworkPropertyMetadata(StepItemMode.DefaultItem, FrameworkPropertyMetadataOptions.AffectsRender));
         /// <summary>
         /// Used as the validation callback, so setting any other FillRule value makes SetValue
         /// throw.
