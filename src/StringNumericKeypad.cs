@@ -483,6 +483,7 @@ namespace DordeRen.Controls
             else
             {
                 this._tb.SelectionStart = ++length;//这个是删除时的位置标记+1
+                this._tb.SelectionLength = 0;
             }
         }
 

@@ -373,6 +373,7 @@ namespace DordeRen.Controls
             }
             else{
                 _sTb.SelectionStart = tempSelectstart += 1;//不止在文字前面输入，还需要将光标向后锚定1位
+                _sTb.SelectionLength = 0;
             }
         }
         private void _gTb_PreviewKeyDown(object sender, KeyEventArgs e) {
@@ -436,6 +437,7 @@ namespace DordeRen.Controls
             }
             else {
                 _gTb.SelectionStart = tempSelectstart += 1;//不止在文字前面输入，还需要将光标向后锚定1位
+                _gTb.SelectionLength = 0;
             }
         }
         public bool IsFirstManualInput = false;
