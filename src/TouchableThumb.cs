@@ -48,7 +48,7 @@ namespace DordeRen.Controls
 
         protected override void OnTouchUp(TouchEventArgs e)
         {
-            if (IsStylusCaptured && IsDragging)
+            if (IsMouseCaptured && IsDragging)
             {
                 e.Handled = true;
                 IsDragging = false;
