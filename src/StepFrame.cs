@@ -187,7 +187,7 @@ namespace DordeRen.Controls
                 }
                 else
                 {
-                    frame._buttonPrev.IsEnabled = (bool)e.NewValue && frame.SelectedItem is StepFrameItem && (frame.SelectedItem as StepFrameItem).CanPrevStep;
+                    frame._buttonPrev.IsEnabled = (bool)e.NewValue && frame.ItemContainerGenerator.ContainerFromItem(frame.SelectedItem) is StepFrameItem selected && selected.CanPrevStep;
                 }
             }
         }
@@ -400,7 +400,7 @@ namespace DordeRen.Controls
                 bool firstShow = false;
                 for (int i = 0; i < index; i++)
                 {
-                    if (this.Items[i] is StepFrameItem item)
+                    if (this.ItemContainerGenerator.ContainerFromIndex(i) is StepFrameItem item)
                     {
                         if (item.Visibility == Visibility.Visible)
                         {
@@ -408,7 +408,7 @@ namespace DordeRen.Controls
                         }
                     }
                 }
-                this._buttonPrev.IsEnabled = firstShow && this.CanPrevStep && (this.SelectedItem as StepFrameItem).CanPrevStep;
+                this._buttonPrev.IsEnabled = firstShow && this.CanPrevStep && (this.ItemContainerGenerator.ContainerFromItem(this.SelectedItem) as StepFrameItem).CanPrevStep;
                 if (this.NeedVerify && !this.CanNextStep)
                 {
                     this.CanNextStep = false;
@@ -469,7 +469,7 @@ namespace DordeRen.Controls
             else if (this.StepIndex < this.Items.Count - 1)
             {
                 StepIndex++;
-                if (this.Items[this.StepIndex] is StepFrameItem item)
+                if (this.ItemContainerGenerator.ContainerFromIndex(this.StepIndex) is StepFrameItem item)
                 {
                     if (item.Visibility != Visibility.Visible)
                     {
@@ -516,7 +516,7 @@ namespace DordeRen.Controls
             {
                 return;
             }
-            else if (this.Items[this.StepIndex] is StepFrameItem item)
+            else if (this.ItemContainerGenerator.ContainerFromIndex(this.StepIndex) is StepFrameItem item)
             {
                 if (item.Visibility != Visibility.Visible)
                 {
