@@ -545,6 +545,7 @@ namespace DordeRen.Controls
             // After the space has been inserted, the caret is moved one place past it.
             input_tb(this._tb.SelectionStart, " ");
             this._tb.SelectionStart++;
+            this._tb.SelectionLength = 0;
             this._tb.Focus();
         }
 

@@ -555,6 +555,7 @@ namespace DordeRen.Controls
         private void sSb_Click(object sender , RoutedEventArgs e) {
             input_tb(_sTb, _sTb.SelectionStart, " ");
             _sTb.SelectionStart++;
+            _sTb.SelectionLength = 0;
             _sTb.Focus();//切换空格时焦点停留
         }
         /// <summary>
