@@ -40,13 +40,14 @@ namespace DordeRen.Controls
         public static RoutedEvent WaitAcceptChanged = EventManager.RegisterRoutedEvent("WaitAccept", RoutingStrategy.Tunnel, typeof(RoutedEventHandler), typeof(ParameterAttach));
 
         /// <summary>
-        /// Also forces IsShowOldValue to true here and, through inheritance, on descendants. Every
-        /// assignment adds another handler.
+        /// Also forces IsShowOldValue to true here and, through inheritance, on descendants. The
+        /// handler is added only when a value replaces null. It reads the current value, so a later
+        /// value takes over and null stops it.
         /// </summary>
         private static void DelayAcceptValuePropertyChanged(DependencyObject d, DependencyPropertyChangedEventArgs args)
         {
             var ctl = d as UIElement;
-            if (ctl != null)
+            if (ctl != null && args.OldValue == null)
             {
                 ctl.SetValue(IsShowOldValueProperty, true);
                 RoutedEventHandler handler = (o, e) =>
@@ -55,6 +56,7 @@ namespace DordeRen.Controls
                     // helper is marked as changed.
                     var parameterInput = e.OriginalSource as IParameterInput;
                     var parameter = ctl.GetValue(DelayAcceptValueProperty) as ParameterHelper;
+                    if (parameter == null) return;
                     parameter.SetIsChanged(true);
                     WeakParameterEventManager.AddListener(parameter, parameterInput);
                     
