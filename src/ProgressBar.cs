@@ -58,10 +58,12 @@ namespace DordeRen.Controls
             base.OnApplyTemplate();
             _border = this.GetTemplateChild("TemplateRoot") as Border;
             _contentBorder = this.GetTemplateChild("Indicator") as Border;
-            // Removing before adding keeps one Loaded handler even when the template is applied
-            // more than once.
+            // Removing before adding keeps one Loaded and one SizeChanged handler even when the
+            // template is applied more than once. SizeChanged recomputes Step after a resize.
             this.Loaded -= new RoutedEventHandler(ProgressBar_Loaded);
             this.Loaded += new RoutedEventHandler(ProgressBar_Loaded);
+            this.SizeChanged -= new SizeChangedEventHandler(ProgressBar_Loaded);
+            this.SizeChanged += new SizeChangedEventHandler(ProgressBar_Loaded);
         }
         private void ProgressBar_Loaded(object sender, RoutedEventArgs e)
         {
