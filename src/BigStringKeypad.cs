@@ -47,10 +47,9 @@ using System.Windows.Controls.Primitives;
                 // must have at least that size.
                 byte[] key_state = new byte[256];
                 GetKeyboardState(key_state);//检测琴书组合按键状态，控制大小写
-                // Index 0x14 is the CapsLock entry in the keycode table below. The comparison with
-                // 1 matches only a value of exactly 1, so if any other bit in that byte is set,
-                // the test reads false.
-                return ((key_state[0x14] == 1) ? true : false);  //判断大小写
+                // Index 0x14 is the CapsLock entry in the keycode table below. Its low bit is the
+                // toggle state; the high bit only tells whether the key is held down.
+                return (((key_state[0x14] & 1) == 1) ? true : false);  //判断大小写
             }
         }
 
