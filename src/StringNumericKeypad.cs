@@ -147,7 +147,7 @@ namespace DordeRen.Controls
                 endEntry = true;
             // Any key not listed in the switch reaches default and returns before the caret logic
             // at the bottom, so keys such as Back, Delete and the arrows are left to the TextBox.
-            // Key.Return also returns early, after confirming.
+            // Key.Return also returns early, after confirming, and so does Left Shift.
             int length = this._tb.SelectionStart;//记录当前输入处的下标
             switch (e.Key)
             {
@@ -458,11 +458,12 @@ namespace DordeRen.Controls
                     input_tb(length, " ");
                     break;
                 // Only the left Shift key toggles case, and unlike ab_Click it does not recase the
-                // labels on the buttons.
-                case Key.LeftShift:
+                // labels on the buttons. It inserts nothing, so it returns before the caret moves,
+                // and a held key's repeats are ignored.
+                case Key.LeftShift when !e.IsRepeat:
                     this._shiftState = !_shiftState;
                     this._tb.Focus();
-                    break;
+                    return;
                 // Return confirms and then moves focus to the Confirm button. This throws if the
                 // template has no button tagged 4.
                 case Key.Return:

@@ -355,11 +355,12 @@ namespace DordeRen.Controls
                     input_tb(_sTb, tempSelectstart, " ");
                     break;
                 // Left Shift toggles the same state as the on-screen shift button. It does not
-                // call LowUp, so the button labels keep their old case.
-                case Key.LeftShift:
+                // call LowUp, so the button labels keep their old case. It inserts nothing, so it
+                // returns before the caret moves, and a held key's repeats are ignored.
+                case Key.LeftShift when !e.IsRepeat:
                     _shiftState = !_shiftState;
                     _sTb.Focus();
-                    break;
+                    return;
                 default:
                    // Unmapped keys return without setting Handled, so the TextBox still handles
                    // them, for example arrows, Back and Delete.
