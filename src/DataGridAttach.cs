@@ -460,9 +460,9 @@ namespace DordeRen.Controls
             // Applied on Loaded because the inner DataGrid is only in the visual tree once the
             // control is laid out. FindVisualChild also matches d itself when d is a DataGrid. d
             // must be a Control. The default is true, so nothing changes until the property is set
-            // to false.
+            // to false. A change made after loading is applied at once as well.
             Control control = d as Control;
-            control.Loaded += (sender, e1) =>
+            RoutedEventHandler apply = (sender, e1) =>
             {
                 var current = FindVisualChild<DataGrid>(d);
                 if ((current ?? (object)null) is DataGrid dataGrid)
@@ -470,6 +470,8 @@ namespace DordeRen.Controls
                     dataGrid.CanUserSortColumns = (bool)e.NewValue;
                 }
             };
+            control.Loaded += apply;
+            if (control.IsLoaded) apply(control, null);
         }
 
         /// <summary>
