@@ -73,7 +73,7 @@ using System.Windows.Controls.Primitives;
             // Recases the labels now, and StringKeypadLoad recases them again on Loaded, because
             // Caps Lock can change between template application and load.
             ShiftSwitch(this._toggleButton, this._grid);
-            GetGridChild(this._grid as Panel);
+            GetGridChild(this._grid);
         }
 
         /// <summary>

@@ -14,7 +14,7 @@ namespace DordeRen.Controls
         [System.ComponentModel.Category("Appearance")]
         public object SelectedItem
         {
-            get { return (object)GetValue(SelectedItemProperty); }
+            get { return GetValue(SelectedItemProperty); }
             set { SetValue(SelectedItemProperty, value); }
         }
 
@@ -34,13 +34,13 @@ namespace DordeRen.Controls
             // A string value is matched by header text, so a throwaway item is built to carry it.
             // Values of any other type are ignored.
             var vv = e.NewValue as NarrowMenuItem;
-            if (vv != null) newSelectedItem = (NarrowMenuItem)e.NewValue;
+            if (vv != null) newSelectedItem = vv;
             else
             {
                 var ss = e.NewValue as string;
                 if (ss != null)
                 {
-                    newSelectedItem.Header = (string)ss;
+                    newSelectedItem.Header = ss;
                 }
                 else return;
             }
@@ -58,7 +58,7 @@ namespace DordeRen.Controls
         public static bool SelectedMenuItemFromItems(NarrowMenuItem newSelectedItem, ItemCollection items)
         {
             // Every entry must be a NarrowMenuItem, or the cast throws.
-            foreach (NarrowMenuItem s in (System.Collections.IEnumerable)items)
+            foreach (NarrowMenuItem s in items)
             {
                 if ((s.Header).ToString() == newSelectedItem.Header.ToString() && s.Items.Count == 0)
                 {
@@ -106,7 +106,7 @@ namespace DordeRen.Controls
         /// </summary>
         public void UnselectAllMenuItems()
         {
-            foreach (NarrowMenuItem s in (System.Collections.IEnumerable)this.Items)
+            foreach (NarrowMenuItem s in this.Items)
             {
                 if (s != null)
                 {

@@ -65,7 +65,7 @@ namespace DordeRen.Controls
 
                 // Marks each logical ancestor entry, stopping at the first non-entry, so
                 // GetSelectedMenuItemFromItems can follow the chain from the top.
-                for (var current = System.Windows.LogicalTreeHelper.GetParent(menuItem as DependencyObject);
+                for (var current = System.Windows.LogicalTreeHelper.GetParent(menuItem);
                     current is NarrowMenuItem;
                     current = System.Windows.LogicalTreeHelper.GetParent(current))
                 {
@@ -78,7 +78,7 @@ namespace DordeRen.Controls
 
         private static bool HasSelectedChild(System.Windows.Controls.ItemCollection menuItems)
         {
-            foreach (NarrowMenuItem s in (System.Collections.IEnumerable)menuItems)
+            foreach (NarrowMenuItem s in menuItems)
             {
                 if ((s.IsSelected))
                 {
@@ -114,7 +114,7 @@ namespace DordeRen.Controls
         /// </summary>
         public static void UnselectAllMenuItems(NarrowMenuItem menuItem)
         {
-            foreach (var item in (System.Collections.IEnumerable)menuItem.Items)
+            foreach (var item in menuItem.Items)
             {
                 NarrowMenuItem narrowItem = item as NarrowMenuItem;
                 if (narrowItem != null)
@@ -129,7 +129,7 @@ namespace DordeRen.Controls
         /// </summary>
         public void UnselectAllMenuItems()
         {
-            foreach (NarrowMenuItem s in (System.Collections.IEnumerable)this.Items)
+            foreach (NarrowMenuItem s in this.Items)
             {
                 if (s != null)
                 {

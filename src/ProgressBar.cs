@@ -20,7 +20,7 @@ namespace DordeRen.Controls
                     new PropertyMetadata(0.0));
             ValueProperty =
                 DependencyProperty.Register("Value", typeof(double), typeof(ProgressBar),
-                    new FrameworkPropertyMetadata((double)(0.0), FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, new PropertyChangedCallback(ValueChangedCallBack)));
+                    new FrameworkPropertyMetadata(0.0, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, new PropertyChangedCallback(ValueChangedCallBack)));
             ResultProperty =
                 DependencyProperty.Register("Result", typeof(bool), typeof(ProgressBar),
                     new FrameworkPropertyMetadata(false, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault));
@@ -47,7 +47,7 @@ namespace DordeRen.Controls
         public ProgressBar()
         {
         }
-        private double Step = (double)0;
+        private double Step = 0;
         private Border _border, _contentBorder;
         public override void OnApplyTemplate()
         {
@@ -71,7 +71,7 @@ namespace DordeRen.Controls
             {
                 // Step is the pixel width of one percent. For example, a 300 px root gives Step 3,
                 // so Value 40 fills 120 px.
-                Step = _border.ActualWidth / (double)100;
+                Step = _border.ActualWidth / 100;
             }
             if (_contentBorder != null)
             {
@@ -130,7 +130,7 @@ namespace DordeRen.Controls
 
                 // The 0.001 tolerance treats values like 99.9995 as 100. Values above 100 are not
                 // clamped and also count as complete.
-                if (Math.Abs(progessBar.Value - 100) < 0.001 || progessBar.Value > (double)100)
+                if (Math.Abs(progessBar.Value - 100) < 0.001 || progessBar.Value > 100)
                 {
                     progessBar.IsComplete = true;
                 }
@@ -197,7 +197,7 @@ namespace DordeRen.Controls
         private static void IsCompletePropertyCallBack(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             ProgressBar progessBar = (ProgressBar)d;
-            if (Math.Abs(progessBar.Value - 100) <0.001 || progessBar.Value > (double)100)
+            if (Math.Abs(progessBar.Value - 100) <0.001 || progessBar.Value > 100)
             {
                 progessBar.Result = true;
             }

@@ -248,7 +248,7 @@ namespace DordeRen.Controls
                     StepFrameItem tabItem = (StepFrameItem)Items[i];
                     if (tabItem.Visibility == Visibility.Visible)
                     {
-                        tabItem.Style = this.ItemContainerStyleSelector == null ? null : this.ItemContainerStyleSelector.SelectStyle(tabItem, (DependencyObject)this);
+                        tabItem.Style = this.ItemContainerStyleSelector == null ? null : this.ItemContainerStyleSelector.SelectStyle(tabItem, this);
                     }
                 }
             }
