@@ -541,8 +541,6 @@ namespace DordeRen.Controls
         }
         private void sb_Click(object sender, RoutedEventArgs e)
         {
-            var bt = sender as Button;
-            string str = this._tb.Text;
             // After the space has been inserted, the caret is moved one place past it.
             input_tb(this._tb.SelectionStart, " ");
             this._tb.SelectionStart++;
@@ -603,7 +601,6 @@ namespace DordeRen.Controls
         private void Bt_Click(object sender, RoutedEventArgs e)
         {
             var bt = sender as Button;
-            string str = this._tb.Text;
             string longstr = this._tb.Text;
             int length = this._tb.SelectionStart;
             // SelectedText is never null in these branches, so only the first two branches run:
@@ -654,11 +651,9 @@ namespace DordeRen.Controls
 
                         if (bt.Tag != null && int.Parse(bt.Tag.ToString()) == 0)//ab按键的显示切换
                         {
-                            // The new Path is thrown away at once. The button's existing Path is
-                            // cast and restyled instead, and this throws if that Content is not a
-                            // Path.
-                            Path p = new Path();
-                            p = (Path)bt.Content;
+                            // The button's existing Path is restyled, and this throws if that
+                            // Content is not a Path.
+                            Path p = (Path)bt.Content;
                             var brush = new SolidColorBrush();
                             if (this._shiftState)
                             {

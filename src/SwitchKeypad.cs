@@ -565,7 +565,6 @@ namespace DordeRen.Controls
         /// the end.
         /// </summary>
         private void nb_Click(object sender, RoutedEventArgs e) {
-            Button b = sender as Button;
             string tempStr = _gTb.Text;
             if (tempStr.StartsWith("-"))
                 _gTb.Text = tempStr.Substring(1);
@@ -582,7 +581,6 @@ namespace DordeRen.Controls
         private void Eng_Click(object sender, RoutedEventArgs e) {
             Button b = sender as Button;
             string tempStr = _sTb.Text;
-            string tempStr0 = _sTb.Text;
             int tempSelectstart = _sTb.SelectionStart;
 
             // When the inserted text replaces the selection, the caret is advanced by one and the
@@ -598,13 +596,13 @@ namespace DordeRen.Controls
                 _sTb.SelectionLength = 0;
             }
             else if(_sTb.SelectedText == null && _shiftState) {
-                tempStr0 = tempStr0.Insert(tempSelectstart, b.Content.ToString().ToLower());
-                _sTb.Text = tempStr0;
+                tempStr = tempStr.Insert(tempSelectstart, b.Content.ToString().ToLower());
+                _sTb.Text = tempStr;
                 _sTb.SelectionStart = tempSelectstart + 1;
             }          
             else{
-                tempStr0 = tempStr0.Insert(tempSelectstart, b.Content.ToString());
-                _sTb.Text = tempStr0;
+                tempStr = tempStr.Insert(tempSelectstart, b.Content.ToString());
+                _sTb.Text = tempStr;
                 _sTb.SelectionStart = tempSelectstart + 1;
             }
             
@@ -617,7 +615,6 @@ namespace DordeRen.Controls
         private void Num_Click(object sender, RoutedEventArgs e) {
             Button b = sender as Button;
             string tempStr = _gTb.Text;
-            string tempStr0 = _gTb.Text;
             int tempSelectstart = _gTb.SelectionStart;
             
             if (_gTb.SelectedText != null ){
@@ -626,8 +623,8 @@ namespace DordeRen.Controls
                 _gTb.SelectionLength = 0;
             }
             else {
-                tempStr0 = tempStr0.Insert(tempSelectstart, b.Content.ToString());
-                _gTb.Text = tempStr0;
+                tempStr = tempStr.Insert(tempSelectstart, b.Content.ToString());
+                _gTb.Text = tempStr;
                 _gTb.SelectionStart = tempSelectstart + 1;
             }
 
@@ -658,8 +655,7 @@ namespace DordeRen.Controls
                             Button b = item2 as Button;
                             // The Tag 0 button's Content must be a Path, or the cast throws.
                             if (b.Tag != null && int.Parse(b.Tag.ToString()) == 0) {
-                                Path p = new Path();
-                                p = (Path)b.Content;
+                                Path p = (Path)b.Content;
                                 SolidColorBrush s = new SolidColorBrush();
                                 if (_shiftState)
                                     s.Color = Colors.White;
