@@ -33,14 +33,14 @@ namespace DordeRen.Controls
             var newSelectedItem = new NarrowMenuItem();
             // A string value is matched by header text, so a throwaway item is built to carry it.
             // Values of any other type are ignored.
-            var vv = e.NewValue as NarrowMenuItem;
-            if (vv != null) newSelectedItem = vv;
+            var menuItem = e.NewValue as NarrowMenuItem;
+            if (menuItem != null) newSelectedItem = menuItem;
             else
             {
-                var ss = e.NewValue as string;
-                if (ss != null)
+                var header = e.NewValue as string;
+                if (header != null)
                 {
-                    newSelectedItem.Header = ss;
+                    newSelectedItem.Header = header;
                 }
                 else return;
             }
